@@ -55,6 +55,11 @@ namespace nxt4
             this.connectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.sensitivityToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.tsTxtJoystickSensitivity = new System.Windows.Forms.ToolStripTextBox();
+            this.programDirectionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.downUpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.upDownToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.leftRightToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.rightLeftToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.flpActions.SuspendLayout();
             this.tsMenu.SuspendLayout();
             this.panExecControl.SuspendLayout();
@@ -212,6 +217,7 @@ namespace nxt4
             // 
             this.panExecControl.AllowDrop = true;
             this.panExecControl.AutoSize = true;
+            this.panExecControl.MinimumSize = new System.Drawing.Size(0, 86);
             this.panExecControl.Controls.Add(this.pbClear);
             this.panExecControl.Controls.Add(this.pbGo);
             this.panExecControl.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -350,7 +356,8 @@ namespace nxt4
             this.tsBtnComPortSelection,
             this.tsBtnMotorTurnSelection,
             this.robotTypeToolStripMenuItem,
-            this.joystickToolStripMenuItem});
+            this.joystickToolStripMenuItem,
+            this.programDirectionToolStripMenuItem});
             this.tsMenuBtn.Image = ((System.Drawing.Image)(resources.GetObject("tsMenuBtn.Image")));
             this.tsMenuBtn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsMenuBtn.Name = "tsMenuBtn";
@@ -452,6 +459,45 @@ namespace nxt4
             this.tsTxtJoystickSensitivity.Size = new System.Drawing.Size(100, 23);
             this.tsTxtJoystickSensitivity.TextChanged += new System.EventHandler(this.tsTxtJoystickSensitivity_TextChanged);
             // 
+            // programDirectionToolStripMenuItem
+            // 
+            this.programDirectionToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.downUpToolStripMenuItem,
+            this.upDownToolStripMenuItem,
+            this.leftRightToolStripMenuItem,
+            this.rightLeftToolStripMenuItem});
+            this.programDirectionToolStripMenuItem.Name = "programDirectionToolStripMenuItem";
+            this.programDirectionToolStripMenuItem.Size = new System.Drawing.Size(159, 22);
+            this.programDirectionToolStripMenuItem.Text = "ohjelman suunta";
+            // 
+            // downUpToolStripMenuItem
+            // 
+            this.downUpToolStripMenuItem.Name = "downUpToolStripMenuItem";
+            this.downUpToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.downUpToolStripMenuItem.Text = "alhaalta ylös";
+            this.downUpToolStripMenuItem.Click += new System.EventHandler(this.downUpToolStripMenuItem_Click);
+            // 
+            // upDownToolStripMenuItem
+            // 
+            this.upDownToolStripMenuItem.Name = "upDownToolStripMenuItem";
+            this.upDownToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.upDownToolStripMenuItem.Text = "ylhäältä alas";
+            this.upDownToolStripMenuItem.Click += new System.EventHandler(this.upDownToolStripMenuItem_Click);
+            // 
+            // leftRightToolStripMenuItem
+            // 
+            this.leftRightToolStripMenuItem.Name = "leftRightToolStripMenuItem";
+            this.leftRightToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.leftRightToolStripMenuItem.Text = "vasemmalta oikealle";
+            this.leftRightToolStripMenuItem.Click += new System.EventHandler(this.leftRightToolStripMenuItem_Click);
+            // 
+            // rightLeftToolStripMenuItem
+            // 
+            this.rightLeftToolStripMenuItem.Name = "rightLeftToolStripMenuItem";
+            this.rightLeftToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.rightLeftToolStripMenuItem.Text = "oikealta vasemmalle";
+            this.rightLeftToolStripMenuItem.Click += new System.EventHandler(this.rightLeftToolStripMenuItem_Click);
+            // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -526,5 +572,10 @@ namespace nxt4
         private System.Windows.Forms.ToolStripMenuItem sensitivityToolStripMenuItem;
         private System.Windows.Forms.ToolStripTextBox tsTxtJoystickSensitivity;
         private System.Windows.Forms.ToolStripLabel tsTxtInfo;
+        private System.Windows.Forms.ToolStripMenuItem programDirectionToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem downUpToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem upDownToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem leftRightToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem rightLeftToolStripMenuItem;
     }
 }

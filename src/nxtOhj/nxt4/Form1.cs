@@ -392,6 +392,7 @@ namespace nxt4
                 this.Enabled = true;
                 this.interruptProcessingAlgorithm = false;
                 this.frmSplashProcessing.Hide();
+                this.Focus();
             }));
         }
 
@@ -1092,6 +1093,8 @@ namespace nxt4
                 addPosition = flpProgram.Controls.IndexOf(pb);
                 if (addPosition != -1)
                     pb.BackgroundImage = null;
+                else
+                    addPosition = flpProgram.Controls.Count;
             }
             catch (Exception)
             {

@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Bram.NxtSharp;
+using Xunit;
+
+namespace nxt4.Tests
+{
+    public class RobotTests : FormTest
+    {
+        private void OpenOnStandIn(string robotType)
+        {
+            this.Open();
+            this.Get<ToolStripTextBox>("tsTxtComPort").Text = BrickStandIn.Port;
+            this.Click(robotType);
+        }
+
+        [Fact]
+        public void RunProgramInEachMode()
+        {
+            using (BrickStandIn brick = new BrickStandIn())
+            {
+                this.OpenOnStandIn("driverToolStripMenuItem");
+                this.AddProgram("pbForward1", "pbRight", "pbAction");
+                this.Run();
+                brick.WaitFor(() => brick.Is('A', "0, idle"));
+                Assert.InRange(brick.Count('B'), 720 - 360, 720 - 360 + 120);
+                Assert.InRange(brick.Count('C'), 720 + 360, 720 + 360 + 120);
+                Assert.InRange(brick.Count('A'), 900, 1000);
+                Assert.True(brick.Is('B', "0, idle") && brick.Is('C', "0, idle"));
+                Assert.Equal("Yhdistetty porttiin COM7", this.Get<ToolStripLabel>("connectedLabel").Text);
+
+                // alligaattori: motors flipped, forward counts down; the bite opens and closes the jaw
+                this.Click("alligatorToolStripMenuItem");
+                this.Call("pbClr_Click", this.Form, EventArgs.Empty);
+                this.AddProgram("pbForward1", "pbAction");
+                int from = brick.Lines.Length;
+                int b = brick.Count('B');
+                this.Run();
+                brick.WaitFor(() => brick.Motor('A', from)?.Groups[2].Value == "idle");
+                string[] run = brick.Lines.Skip(from).ToArray();
+                Assert.StartsWith("motor B: power -75,", run.First(l => l.StartsWith("motor B: power") && !l.StartsWith("motor B: power 0")));
+                int open = Array.FindIndex(run, l => l.StartsWith("motor A: power 75,"));
+                Assert.True(open >= 0 && Array.FindIndex(run, l => l.StartsWith("motor A: power -75,")) > open);
+                Assert.InRange(brick.Count('B') - b, -1800 - 400, -1800 + 400);
+            }
+        }
+
+        [Fact]
+        public void DriveWithKeysAndStopWithEsc()
+        {
+            using (BrickStandIn brick = new BrickStandIn())
+            {
+                this.OpenOnStandIn("driverToolStripMenuItem");
+                this.KeyDown(Keys.Up);
+                Assert.True(this.Get<NxtBrick>("nxtBrick").IsConnected);
+
+                this.KeyDown(Keys.Up);
+                this.KeyDown(Keys.Right);
+                brick.WaitFor(() => brick.Is('B', "0, running") && brick.Is('C', "100, running"));
+                this.KeyUp(Keys.Right);
+                brick.WaitFor(() => brick.Is('B', "90, running") && brick.Is('C', "90, running"));
+                this.KeyUp(Keys.Up);
+                brick.WaitFor(() => brick.Is('B', "0, idle") && brick.Is('C', "0, idle"));
+                this.KeyDown(Keys.Space);
+                brick.WaitFor(() => brick.Is('A', "90, running"));
+                this.KeyUp(Keys.Space);
+                brick.WaitFor(() => brick.Is('A', "0, idle"));
+
+                this.Call("Form1_KeyPress", this.Form, new KeyPressEventArgs((char)Keys.Escape));
+                Assert.False(this.Get<NxtBrick>("nxtBrick").IsConnected);
+                Assert.Equal("Ei yhteyttä robottiin", this.Get<ToolStripLabel>("connectedLabel").Text);
+            }
+
+            // no brick at the port
+            string message = this.AnswerMessageBox(() => this.KeyDown(Keys.Up));
+            Assert.Contains("NXT robottiin ei saada yhteyttä", message);
+            Assert.False(this.Get<NxtBrick>("nxtBrick").IsConnected);
+        }
+
+        [Fact]
+        public void RobohumanStartsWalkingFromItsSensors()
+        {
+            using (BrickStandIn brick = new BrickStandIn())
+            {
+                this.OpenOnStandIn("robohumanToolStripMenuItem");
+                this.KeyDown(Keys.Up);
+                this.KeyDown(Keys.Up);
+                this.KeyUp(Keys.Up);
+                Pump(300);
+                int from = brick.Lines.Length;
+                this.KeyDown(Keys.Up);
+
+                // each leg turns to its touch sensor and stops there, then both walk
+                brick.WaitFor(() => brick.Is('B', "35, running") && brick.Is('C', "35, running"));
+                foreach (char leg in "BC")
+                {
+                    string stop = brick.Lines.Skip(from).First(l => l.StartsWith("motor " + leg + ": power 0, brake"));
+                    Assert.InRange((int.Parse(stop.Split(' ').Last()) % 360 + 360) % 360, 0, 44);
+                }
+                this.KeyUp(Keys.Up);
+                brick.WaitFor(() => brick.Is('B', "0, idle") && brick.Is('C', "0, idle"));
+            }
+        }
+    }
+}
