@@ -193,6 +193,13 @@ namespace nxt4.Tests
             return motor == null ? 0 : int.Parse(motor.Groups[3].Value);
         }
 
+        // The counts at which the motor was braked, after line 'from'.
+        public int[] Brakes(char port, int from = 0)
+        {
+            return this.Lines.Skip(from).Select(l => Regex.Match(l, "^motor " + port + @": power 0, brake, count (-?\d+)$"))
+                .Where(m => m.Success).Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+        }
+
         public bool Is(char port, string state)
         {
             Match motor = this.Motor(port);

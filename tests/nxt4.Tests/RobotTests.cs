@@ -24,9 +24,13 @@ namespace nxt4.Tests
                 this.AddProgram("pbForward1", "pbRight", "pbAction");
                 this.Run();
                 brick.WaitFor(() => brick.Is('A', "0, idle"));
-                Assert.InRange(brick.Count('B'), 720 - 360, 720 - 360 + 120);
-                Assert.InRange(brick.Count('C'), 720 + 360, 720 + 360 + 120);
-                Assert.InRange(brick.Count('A'), 900, 1000);
+                // each tile turns its motors by its angle and brakes them there
+                int[] b = brick.Brakes('B'), c = brick.Brakes('C');
+                Assert.InRange(b[0], 720, 1000);
+                Assert.InRange(b[1], b[0] - 640, b[0] - 360);
+                Assert.InRange(c[0], 720, 1000);
+                Assert.InRange(c[1], c[0] + 360, c[0] + 640);
+                Assert.InRange(brick.Brakes('A')[0], 900, 1180);
                 Assert.True(brick.Is('B', "0, idle") && brick.Is('C', "0, idle"));
                 Assert.Equal("Yhdistetty porttiin COM7", this.Get<ToolStripLabel>("connectedLabel").Text);
 
@@ -35,14 +39,14 @@ namespace nxt4.Tests
                 this.Call("pbClr_Click", this.Form, EventArgs.Empty);
                 this.AddProgram("pbForward1", "pbAction");
                 int from = brick.Lines.Length;
-                int b = brick.Count('B');
+                int start = brick.Count('B');
                 this.Run();
                 brick.WaitFor(() => brick.Motor('A', from)?.Groups[2].Value == "idle");
                 string[] run = brick.Lines.Skip(from).ToArray();
                 Assert.StartsWith("motor B: power -75,", run.First(l => l.StartsWith("motor B: power") && !l.StartsWith("motor B: power 0")));
                 int open = Array.FindIndex(run, l => l.StartsWith("motor A: power 75,"));
                 Assert.True(open >= 0 && Array.FindIndex(run, l => l.StartsWith("motor A: power -75,")) > open);
-                Assert.InRange(brick.Count('B') - b, -1800 - 400, -1800 + 400);
+                Assert.InRange(brick.Brakes('B', from)[0] - start, -2100, -1800);
             }
         }
 

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Bram.NxtSharp;
@@ -33,24 +35,24 @@ namespace nxt4.Tests
             this.Open();
             FlowLayoutPanel program = this.Get<FlowLayoutPanel>("flpProgram");
             FlowLayoutPanel actions = this.Get<FlowLayoutPanel>("flpActions");
-            System.Drawing.Point empty = new System.Drawing.Point(300, 50);
+            Point empty = new Point(300, 50);
 
             this.Drag(this.Get<PictureBox>("pbForward1"), program, empty);
             this.Drag(this.Get<PictureBox>("pbRight"), program, empty);
             Assert.Equal(new[] { "pbForward1", "pbRight" }, this.Program());
 
             // a drop on a tile goes before it
-            this.Drag(this.Get<PictureBox>("pbAction"), program.Controls[0], new System.Drawing.Point(40, 40));
+            this.Drag(this.Get<PictureBox>("pbAction"), program.Controls[0], new Point(40, 40));
             Assert.Equal(new[] { "pbAction", "pbForward1", "pbRight" }, this.Program());
 
-            this.Drag(program.Controls[2], program.Controls[0], new System.Drawing.Point(40, 40));
+            this.Drag(program.Controls[2], program.Controls[0], new Point(40, 40));
             Assert.Equal(new[] { "pbRight", "pbAction", "pbForward1" }, this.Program());
 
             // dragged out onto the tiles: removed
-            this.Drag(program.Controls[1], actions, new System.Drawing.Point(40, 40));
+            this.Drag(program.Controls[1], actions, new Point(40, 40));
             Assert.Equal(new[] { "pbRight", "pbForward1" }, this.Program());
 
-            this.Call("pbClr_Click", this.Form, System.EventArgs.Empty);
+            this.Call("pbClr_Click", this.Form, EventArgs.Empty);
             Assert.Empty(this.Program());
         }
 
