@@ -121,7 +121,7 @@ namespace nxt4.Tests
             }
         }
 
-        protected static void PumpUntil(Func<bool> done, int milliseconds = 10000)
+        internal static void PumpUntil(Func<bool> done, int milliseconds = 10000, Func<string> failure = null)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             while (!done() && DateTime.Now < end)
@@ -129,7 +129,7 @@ namespace nxt4.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            Assert.True(done(), "timed out");
+            Assert.True(done(), failure == null ? "timed out" : failure());
         }
 
         public void Dispose()
@@ -208,13 +208,7 @@ namespace nxt4.Tests
 
         public void WaitFor(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done(), "the brick did not get there: " + string.Join("\n", this.Lines.Skip(this.Lines.Length - 10)));
+            FormTest.PumpUntil(done, 10000, () => "the brick did not get there: " + string.Join("\n", this.Lines.Skip(this.Lines.Length - 10)));
         }
 
         public void Dispose()
