@@ -176,8 +176,9 @@ namespace NxtBrickStandIn
                         reply[4] = 1;
                         reply[6] = this.sensorTypes[port];
                         reply[7] = this.sensorModes[port];
-                        BitConverter.GetBytes((ushort)(pressed ? 183 : 1023)).CopyTo(reply, 8);
-                        BitConverter.GetBytes((ushort)(pressed ? 183 : 1023)).CopyTo(reply, 10);
+                        byte[] raw = BitConverter.GetBytes((ushort)(pressed ? 183 : 1023));
+                        raw.CopyTo(reply, 8);
+                        raw.CopyTo(reply, 10);
                         BitConverter.GetBytes((short)(pressed ? 1 : 0)).CopyTo(reply, 12);
                         return reply;
                     }

@@ -15,7 +15,7 @@ namespace nxt4.Tests
             using (FileStream device = new FileStream(Device, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
             {
                 byte[] e = new byte[8];
-                BitConverter.GetBytes((short)value).CopyTo(e, 4);
+                BitConverter.GetBytes(value).CopyTo(e, 4);
                 e[6] = type;
                 e[7] = number;
                 device.Write(e, 0, e.Length);
