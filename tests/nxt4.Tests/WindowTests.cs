@@ -75,6 +75,13 @@ namespace nxt4.Tests
             Assert.Equal(200, Settings.Default.TurnDelay);
             Assert.Equal(30, Settings.Default.JoystickSensitivity);
             Assert.Equal("alligaattori", Settings.Default.DriverMode);
+
+            // alligaattori turns twice the degrees typed, and keeps the number typed
+            this.Get<ToolStripTextBox>("tsTxtMotorTurn").Text = "365";
+            Assert.Equal(730, this.Get<int>("motorTurnDelay"));
+            Settings.Default.Reload();
+            this.Open();
+            Assert.Equal("365", this.Get<ToolStripTextBox>("tsTxtMotorTurn").Text);
         }
 
         [Fact]

@@ -1384,7 +1384,7 @@ namespace nxt4
                 {
                     this.motorTurnDelay *= 2;
                 }
-                Settings.Default.TurnDelay = motorTurnDelay;
+                Settings.Default.TurnDelay = Convert.ToInt32(tsTxtMotorTurn.Text);
                 Settings.Default.Save();
             }
             catch (Exception ex)
