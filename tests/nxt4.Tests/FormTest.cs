@@ -74,7 +74,26 @@ namespace nxt4.Tests
             Point b = to.PointToScreen(at);
             string moves = string.Join(" ", Enumerable.Range(1, 4).Select(i =>
                 "mousemove " + (a.X + (b.X - a.X) * i / 4) + " " + (a.Y + (b.Y - a.Y) * i / 4) + " sleep 0.1"));
-            Process xdotool = Process.Start("xdotool", "mousemove " + a.X + " " + a.Y + " sleep 0.2 mousedown 1 sleep 0.2 " + moves + " sleep 0.2 mouseup 1");
+            Xdotool("mousemove " + a.X + " " + a.Y + " sleep 0.2 mousedown 1 sleep 0.2 " + moves + " sleep 0.2 mouseup 1");
+        }
+
+        // Keys pressed as the user presses them, the pointer inside the window.
+        protected void Press(string keys)
+        {
+            Point p = this.Form.PointToScreen(new Point(this.Form.ClientSize.Width / 2, this.Form.ClientSize.Height / 2));
+            Xdotool("mousemove " + p.X + " " + p.Y + " sleep 0.2 " + keys);
+        }
+
+        // Where an item of a tool strip or menu is on the screen.
+        protected static Point At(ToolStripItem item)
+        {
+            return item.Owner.PointToScreen(new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2));
+        }
+
+        // Mouse and keys through the X server while the window goes on answering.
+        protected static void Xdotool(string commands)
+        {
+            Process xdotool = Process.Start("xdotool", commands);
             while (!xdotool.HasExited)
             {
                 Application.DoEvents();
@@ -94,20 +113,20 @@ namespace nxt4.Tests
         protected string AnswerMessageBox(Action action)
         {
             string text = null;
-            Action close = null;
-            close = () =>
+            System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 50 };
+            close.Tick += (sender, e) =>
             {
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (box == null)
+                if (box != null)
                 {
-                    this.Form.BeginInvoke(close);
-                    return;
+                    close.Stop();
+                    text = string.Join("\n", box.GetType().GetFields(Members).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box)));
+                    box.Close();
                 }
-                text = string.Join("\n", box.GetType().GetFields(Members).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box)));
-                box.Close();
             };
-            this.Form.BeginInvoke(close);
+            close.Start();
             action();
+            close.Dispose();
             return text;
         }
 

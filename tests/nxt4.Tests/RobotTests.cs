@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Bram.NxtSharp;
+using nxt4.Properties;
 using Xunit;
 
 namespace nxt4.Tests
@@ -53,10 +55,15 @@ namespace nxt4.Tests
         [Fact]
         public void DriveWithKeysAndStopWithEsc()
         {
+            // no brick at the port: the box, then the keys come back to the window
+            this.OpenOnStandIn("driverToolStripMenuItem");
+            string message = this.AnswerMessageBox(() => this.Press("key Up"));
+            Assert.Contains("NXT robottiin ei saada yhteyttä", message);
+            Assert.False(this.Get<NxtBrick>("nxtBrick").IsConnected);
+
             using (BrickStandIn brick = new BrickStandIn())
             {
-                this.OpenOnStandIn("driverToolStripMenuItem");
-                this.KeyDown(Keys.Up);
+                this.Press("key Up");
                 Assert.True(this.Get<NxtBrick>("nxtBrick").IsConnected);
 
                 this.KeyDown(Keys.Up);
@@ -74,12 +81,18 @@ namespace nxt4.Tests
                 this.Call("Form1_KeyPress", this.Form, new KeyPressEventArgs((char)Keys.Escape));
                 Assert.False(this.Get<NxtBrick>("nxtBrick").IsConnected);
                 Assert.Equal("Ei yhteyttä robottiin", this.Get<ToolStripLabel>("connectedLabel").Text);
-            }
 
-            // no brick at the port
-            string message = this.AnswerMessageBox(() => this.KeyDown(Keys.Up));
-            Assert.Contains("NXT robottiin ei saada yhteyttä", message);
-            Assert.False(this.Get<NxtBrick>("nxtBrick").IsConnected);
+                // the port typed in its box: once the menu is closed, the keys come back to the window
+                this.Get<ToolStripDropDownButton>("tsMenuBtn").ShowDropDown();
+                this.Get<ToolStripMenuItem>("tsBtnComPortSelection").ShowDropDown();
+                Point box = At(this.Get<ToolStripTextBox>("tsTxtComPort")), menu = At(this.Get<ToolStripDropDownButton>("tsMenuBtn"));
+                Xdotool("mousemove " + box.X + " " + box.Y + " click 1 sleep 0.2 key End BackSpace 7 sleep 0.2 mousemove " + menu.X + " " + menu.Y + " click 1");
+                this.Press("key j sleep 0.3 key Up sleep 0.3 keydown Up");
+                brick.WaitFor(() => brick.Is('B', "90, running") && brick.Is('C', "90, running"));
+                this.Press("keyup Up");
+                brick.WaitFor(() => brick.Is('B', "0, idle") && brick.Is('C', "0, idle"));
+                Assert.Equal(BrickStandIn.Port, Settings.Default.ComPort);
+            }
         }
 
         [Fact]

@@ -363,6 +363,7 @@ namespace nxt4
             this.tsMenuBtn.Name = "tsMenuBtn";
             this.tsMenuBtn.Size = new System.Drawing.Size(71, 22);
             this.tsMenuBtn.Text = "Asetukset";
+            this.tsMenuBtn.DropDownClosed += new System.EventHandler(this.tsMenuBtn_DropDownClosed);
             // 
             // tsBtnComPortSelection
             // 

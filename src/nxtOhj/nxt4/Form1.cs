@@ -556,6 +556,7 @@ namespace nxt4
             if (!nxtBrick.IsConnected)
             {
                 ConnectToNSX();
+                this.Focus();
                 keyUpPressed = false;
                 keyDownPressed = false;
                 keyLeftPressed = false;
@@ -1391,6 +1392,11 @@ namespace nxt4
             {
                 tsTxtMotorTurn.Text = Settings.Default.TurnDelay.ToString();
             }
+        }
+
+        private void tsMenuBtn_DropDownClosed(object sender, EventArgs e)
+        {
+            this.Focus();
         }
 
         private void Form1_Load(object sender, EventArgs e)
