@@ -880,11 +880,11 @@ namespace nxt4
             motorRotated.ResetPosition(true);
             this.turnMotor(motor, power * motorSpeed);
             output = nxtBrick.Comm.GetOutputState(motorRotated.Port);
-            while ((output.BlockTachoCount <= angle && power >= 0 && (robotMode == ROBOTMODE.DRIVER || robotMode == ROBOTMODE.ROBOHUMAN))
+            while (((output.BlockTachoCount <= angle && power >= 0 && (robotMode == ROBOTMODE.DRIVER || robotMode == ROBOTMODE.ROBOHUMAN))
                 || (output.BlockTachoCount >= (-angle) && power >= 0 && robotMode == ROBOTMODE.ALLIGATOR)
                 || ((robotMode == ROBOTMODE.DRIVER || robotMode == ROBOTMODE.ROBOHUMAN) && (power < 0 && output.BlockTachoCount >= angle))
-                || (output.BlockTachoCount <= (-angle) && power < 0 && robotMode == ROBOTMODE.ALLIGATOR
-                && nxtBrick.IsConnected))
+                || (output.BlockTachoCount <= (-angle) && power < 0 && robotMode == ROBOTMODE.ALLIGATOR))
+                && nxtBrick.IsConnected)
             {
                 Thread.Sleep(50);
                 output = nxtBrick.Comm.GetOutputState(motorRotated.Port);
