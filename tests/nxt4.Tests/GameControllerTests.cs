@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -36,7 +39,16 @@ namespace nxt4.Tests
                     this.Get<ToolStripTextBox>("tsTxtComPort").Text = BrickStandIn.Port;
                     this.Get<ToolStripTextBox>("tsTxtJoystickSensitivity").Text = "50";
                     this.Click("driverToolStripMenuItem");
+                    // set up again on connect, with the j key and from the menu: one poller goes on
+                    List<Thread> pollers = new List<Thread> { this.Get<Thread>("gameControllerThread") };
                     this.KeyDown(Keys.Up);
+                    pollers.Add(this.Get<Thread>("gameControllerThread"));
+                    this.Call("Form1_KeyPress", this.Form, new KeyPressEventArgs('j'));
+                    pollers.Add(this.Get<Thread>("gameControllerThread"));
+                    this.Click("connectToolStripMenuItem");
+                    pollers.Add(this.Get<Thread>("gameControllerThread"));
+                    Pump(200);
+                    Assert.Single(pollers.Distinct(), t => t.IsAlive);
 
                     Send(2, 1, -32767);
                     brick.WaitFor(() => brick.Is('B', "100, running") && brick.Is('C', "100, running"));

@@ -1445,10 +1445,13 @@ namespace nxt4
                     coastMotor(1);
                     coastMotor(2);
                     coastMotor(3);
-                    gameControllerThread = new Thread(new ThreadStart(this.gameControllerPoller));
-                    gameControllerThread.Start();
+                    if (gameControllerThread == null || !gameControllerThread.IsAlive)
+                    {
+                        gameControllerThread = new Thread(new ThreadStart(this.gameControllerPoller));
+                        gameControllerThread.Start();
+                    }
                 }
-                else
+                else if (gameControllerThread == null || !gameControllerThread.IsAlive)
                 {
                     gameControllerThread = new Thread(new ThreadStart(this.gameControllerPoller));
                     gameControllerThread.Start();
