@@ -337,7 +337,7 @@ namespace nxt4
             executeAlgorithm.Start();
         }
 
-        private void ConnectToNSX()
+        private void ConnectToNXT()
         {
             try
             {
@@ -400,7 +400,7 @@ namespace nxt4
         {
             if (!nxtBrick.IsConnected && flpProgram.Controls.Count != 0)
             {
-                ConnectToNSX();
+                ConnectToNXT();
             }
 
             if (nxtBrick.IsConnected)
@@ -555,7 +555,7 @@ namespace nxt4
         {
             if (!nxtBrick.IsConnected)
             {
-                ConnectToNSX();
+                ConnectToNXT();
                 this.Focus();
                 keyUpPressed = false;
                 keyDownPressed = false;
