@@ -214,7 +214,7 @@ namespace nxt4
                     this.prevJoystickAction = action;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 releaseJoystick();
             }
@@ -1388,7 +1388,7 @@ namespace nxt4
                 Settings.Default.TurnDelay = Convert.ToInt32(tsTxtMotorTurn.Text);
                 Settings.Default.Save();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 tsTxtMotorTurn.Text = Settings.Default.TurnDelay.ToString();
             }
@@ -1479,7 +1479,7 @@ namespace nxt4
                 Settings.Default.JoystickSensitivity = this.joystickSensitivity;
                 Settings.Default.Save();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 tsTxtJoystickSensitivity.Text = Settings.Default.JoystickSensitivity.ToString();
             }
