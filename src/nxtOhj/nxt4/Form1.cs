@@ -1445,13 +1445,8 @@ namespace nxt4
                     coastMotor(1);
                     coastMotor(2);
                     coastMotor(3);
-                    if (gameControllerThread == null || !gameControllerThread.IsAlive)
-                    {
-                        gameControllerThread = new Thread(new ThreadStart(this.gameControllerPoller));
-                        gameControllerThread.Start();
-                    }
                 }
-                else if (gameControllerThread == null || !gameControllerThread.IsAlive)
+                if (gameControllerThread == null || !gameControllerThread.IsAlive)
                 {
                     gameControllerThread = new Thread(new ThreadStart(this.gameControllerPoller));
                     gameControllerThread.Start();
